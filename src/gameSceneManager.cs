@@ -78,8 +78,6 @@ public class gameSceneManager : MonoBehaviour {
     public void getItem(Transform item, string itemName, bool dontDestoryItemByLoad = false)
     {
         if (!uiManager.instance) { print("请初始化uiManager！"); return; }
-        // This adds the component's GameObject name, not itemName.
-        itemList.Add(name);
         uiManager.instance.GetItem( item, itemName, dontDestoryItemByLoad);
     }
 

@@ -96,27 +96,27 @@ public class homeTalk : MonoBehaviour
                         // throw here.
                         string contury = n.ChildNodes[1].ChildNodes[0].InnerText;
                         string langInfo = n.ChildNodes[2].ChildNodes[0].InnerText;
-                        dicNoeKey.Add(gameid, langInfo);
+                        dicNoeKey.Add(contury, langInfo);
                         // A row with an empty id stops the whole parse, so any rows after it are
                         // never read.
                         if (gameid == string.Empty)
                         {
                             return;
                         }
-                        if (!langhuageDire.ContainsKey(contury))
+                        if (!langhuageDire.ContainsKey(gameid))
                         {
-                            langhuageDire.Add(contury, dicNoeKey);
+                            langhuageDire.Add(gameid, dicNoeKey);
                         }
                         else
                         {
-                            if (!langhuageDire[contury].ContainsKey(gameid))
+                            if (!langhuageDire[gameid].ContainsKey(contury))
                             {
-                                langhuageDire[contury].Add(gameid, langInfo);
+                                langhuageDire[gameid].Add(contury, langInfo);
                             }
                             else
                             {
                                 // When the same country and id appear again, the later row wins.
-                                langhuageDire[contury][gameid]= langInfo;
+                                langhuageDire[gameid][contury]= langInfo;
                             }
                         }
                     }

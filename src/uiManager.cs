@@ -468,7 +468,18 @@ public class uiManager : MonoBehaviour
     /// </summary>
     public void updataItemList()
     {
-        intItemList();
+        // 按背包重建道具栏：多出六格的立即删除，其余清空后依次放入，itemListName 与 itemCount 随之同步
+        for (int i = itemRoot.childCount - 1; i >= 6; i--)
+        {
+            DestroyImmediate(itemRoot.GetChild(i).gameObject);
+        }
+        deleImage();
+        itemListName.Clear();
+        itemCount = 0;
+        foreach (string itemName in gameSceneManager.instance.itemList)
+        {
+            initAddItem(itemName);
+        }
     }
 
     /// <summary>
@@ -574,9 +585,9 @@ public class uiManager : MonoBehaviour
             {
                 tr.Find("Image_jihuo").gameObject.SetActive(false);
                 gameSceneManager.instance.onSelectItem(null);
+                return;
             }
         }
-        // This runs even for an empty slot, passing its GameObject after the null selection above.
         gameSceneManager.instance.onSelectItem(tr.gameObject);
         // Opens the detail panel, if any, for the selected item.
         hasEvent(tr.name);
