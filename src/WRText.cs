@@ -43,6 +43,7 @@ public class WRText : MonoBehaviour
     public void SetInfo(int index)
     {
         DeleteFile(Application.persistentDataPath, "MyData.txt");
+        infoall[index] = "1";
 
         bool flagZhi = false;
         bool flagXiang = false;

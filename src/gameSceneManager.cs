@@ -140,6 +140,9 @@ public class gameSceneManager : MonoBehaviour {
 
         itemList.Remove(item1);
         itemList.Remove(item2);
+        SQLManager.GetInstance().AddItem(finallyItem);
+        SQLManager.GetInstance().UseItem(item1);
+        SQLManager.GetInstance().UseItem(item2);
 
         uiManager.instance.updataItemList();
     }

@@ -32,14 +32,17 @@ namespace UnityEngine.Advertisements
             return IsReady();
         }
 
-        public static void Load(string placementId) { }
+        public static void Load(string placementId) { Host.Log("ad", "load " + placementId); }
 
         public static void Show(string placementId)
         {
             Show(placementId, null);
         }
 
-        /// <summary>Logs the ad and reports Finished; Failed when not ready.</summary>
+        /// <summary>Host side (not Unity API): the result of the ad on screen, reported on the next frame (Engine.Step).</summary>
+        internal static Action finished;
+
+        /// <summary>Logs the ad and reports Finished once it has played (next frame), as the SDK does; Failed at once when not ready.</summary>
         public static void Show(string placementId, ShowOptions options)
         {
             Action<ShowResult> cb = options == null ? null : options.resultCallback;
@@ -49,7 +52,7 @@ namespace UnityEngine.Advertisements
                 return;
             }
             Host.Log("ad", "show " + placementId);
-            if (cb != null) cb(ShowResult.Finished);
+            if (cb != null) finished += () => cb(ShowResult.Finished);
         }
 
         public static class Banner
@@ -75,6 +78,7 @@ namespace UnityEngine.Advertisements
         {
             isInitialized = false;
             Banner.isShown = false;
+            finished = null;
         }
     }
 }

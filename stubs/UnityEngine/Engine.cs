@@ -116,6 +116,10 @@ namespace UnityEngine
             time += dt;
             Time.deltaTime = dt;
             Time.time = (float)time;
+            // An ad on screen reports its result on the next frame (the Unity Ads stand-in).
+            Action ads = Advertisements.Advertisement.finished;
+            Advertisements.Advertisement.finished = null;
+            ads?.Invoke();
             foreach (MonoBehaviour mb in LiveBehaviours())
                 if (!mb.started && mb.awoken && !mb.destroyed && mb.gameObject.activeInHierarchy) { mb.started = true; Message(mb, "Start"); }
             foreach (MonoBehaviour mb in LiveBehaviours())
