@@ -12,10 +12,6 @@ public class NewEventInterface : MonoBehaviour, IPointerClickHandler {
 	private EventCallback callback;
 
 	public static void AddOnEvent(Transform tr, EventCallback cb, string type = "onClick"){
-		if (tr == null) {
-			Debug.Log ("NewEventInterface: 物体为空");
-			return;
-		}
 		if (type == "ButtononClick") {
 			tr.GetComponent<Button> ().onClick.AddListener (() => cb (tr));
 			return;

@@ -17,7 +17,7 @@ public class ad_SQL {
 	}
 
 	public static ad_SQL GetInstance(){
-		string path = Path.Combine (Application.persistentDataPath ?? string.Empty, "game.db");
+		string path = Path.Combine (Application.persistentDataPath, "game.db");
 		if (instance == null || instance.dbPath != path) {
 			if (instance != null) {
 				instance.Close ();
