@@ -35,6 +35,7 @@ public class WX_ZFB_PayManager : MonoBehaviour
     {
         Instance = this;
         DontDestroyOnLoad(gameObject);
+        getVersion();
     }
     
     void checkVersion()

@@ -98,6 +98,7 @@ public class homePanel : MonoBehaviour
         }
 
         StartCoroutine(playMainMusic());
+        StartCoroutine(UploadConfig());
         upDataGold();
         // This runs after storeIsInitOk, so a player who already owns ad removal still has the
         // button hidden.

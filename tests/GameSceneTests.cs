@@ -112,6 +112,9 @@ public class GameSceneTests : GameTest
         Host.Wait(0.6f);
         Assert.False(Find(Ui + "itemRoot").activeSelf);
         Assert.True(Find(Ui + "beibao").activeSelf);
+        GameManager.cur_level = 2;
+        Pick("g1_kong");
+        Assert.Same(Resources.Load("item2/g1_kong", typeof(Sprite)), Find(Bar + "/g1_kong/daoju").GetComponent<UnityEngine.UI.Image>().sprite);
     }
 
     // J16: the level's first scene opens; panels stack, come back, are reused; magnifier; global objects.

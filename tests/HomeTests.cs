@@ -269,6 +269,7 @@ PJPanel/bg/close : Button
         {
             GameManager.updataURL = "http://127.0.0.1:" + port;
             Start("home");
+            Assert.True(Logged("[device] com.unity3d.player.UnityPlayer.currentActivity.getVersion()"));
             WX_ZFB_PayManager pay = WX_ZFB_PayManager.GetInstance();
             const string panel = "Canvas_ui/Root/upDataPanel(Clone)";
             pay.onReqGetVersion("2");
@@ -278,7 +279,10 @@ PJPanel/bg/close : Button
             Assert.Null(Find(panel));
             pay.onReqGetVersion("1");
             for (int i = 0; i < 500 && Find(panel) == null; i++) { Host.Step(0.1f); Thread.Sleep(10); }
-            Assert.NotNull(Find(panel));
+            Host.Step(0.1f);
+            Click(panel + "/ok");
+            Assert.True(Logged("[url] http://new"));
+            Assert.Null(Find(panel));
         }
         finally
         {

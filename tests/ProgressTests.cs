@@ -1,4 +1,6 @@
 using System;
+using System.Linq;
+using System.Threading;
 using UnityEngine;
 using UnityEngine.Advertisements;
 using UnityEngine.Purchasing;
@@ -7,7 +9,7 @@ using Xunit;
 
 public class ProgressTests : GameTest
 {
-    const string UI = "Canvas_ui/Root/", Pay = UI + "WX_ZFB_payPanel(Clone)/", Help = UI + "helpPanel(Clone)/root/";
+    const string UI = "Canvas_ui/Root/", Pay = UI + "WX_ZFB_payPanel(Clone)/", Help = UI + "helpPanel(Clone)/root/", Store = UI + "storePanel(Clone)/";
     const string Gold = UI + "uiPanel/mask/root/Button_Gold", AD = UI + "uiPanel/ADPanel(Clone)/root/";
 
     static GameManager Gm { get { return GameManager.GetInstance(); } }
@@ -77,12 +79,17 @@ public class ProgressTests : GameTest
         Gm.reqHelp11();
         Assert.True(Logged("[log] tree_tips2"));
         Assert.Equal("第2关游戏提示", TextAt(Pay + "boby"));
+        Host.Step(0.1f);
+        Click(Pay + "close");
         Gm.setGoldCount(2);
         Click(UI + "uiPanel/Button_help");
         Assert.NotNull(Find(UI + "helpPanel(Clone)"));
         Assert.Equal("X0", TextAt(Gold + "/Text"));
-        Gm.buyAllHelp();
-        Assert.True(Logged("[log] tree_alltips_new"));
+        Assert.Equal("All levels", TextAt(Store + "allLevel/Text"));
+        Click(Store + "allLevel");
+        Assert.Equal("所有关卡全部提示", TextAt(Pay + "boby"));
+        Click(Store + "close");
+        Assert.Null(Find(UI + "storePanel(Clone)"));
         GameManager.cur_level = 1;
         Gm.buyHelp();
         Assert.True(Logged("[log] tree_alltips"));
@@ -220,6 +227,10 @@ public class ProgressTests : GameTest
         Assert.Equal("ビデオを見る", TextAt(AD + "Root/lookVedio/Text"));
         Click(AD + "Root/lookVedio");
         Assert.Equal(3, Gm.getGoldCount());
+        homePanel.isOpen = true;
+        Start("home");
+        for (int i = 0; i < 500 && !Host.Logs.Any(l => l.Contains("config.example")); i++) { Host.Step(0.1f); Thread.Sleep(10); }
+        Assert.False(homePanel.isOpen);
     }
 
     [Fact]

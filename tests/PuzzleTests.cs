@@ -171,6 +171,9 @@ public class PuzzleTests : GameTest
         WRText.instance.SetInfo(3);
         Assert.True(WRText.instance.GetInfo(3));
         Assert.False(WRText.instance.GetInfo(0));
+        Click("Canvas_ui/Root/uiPanel/mask/root2/chenjiu");
+        for (int i = 0; i < 7; i++) Assert.Equal(i == 3, Find("Canvas_ui/Root/uiPanel/CJPanel(Clone)/" + i + "/on").activeSelf);
+        Click("Canvas_ui/Root/uiPanel/CJPanel(Clone)/close");
         foreach (string n in new[] { "g2_zhi2", "g2_zhi3", "g2_zhi4", "g4_zhi2", "g5_zhi1" })
             gameSceneManager.instance.getItem(n);
         Click("Canvas_ui/Root/uiPanel/beibao");
