@@ -142,7 +142,11 @@ public class Change_picture_op_s4_3 : baseGuizi
         GameObject _go = tr.gameObject;
         if (tr == item_btn1)
         {
-            showAnim(tr.Find(lock1+string.Empty));
+            // A start value with no matching picture (allowed by init) has nothing to animate.
+            if (tr.Find(lock1 + string.Empty))
+            {
+                showAnim(tr.Find(lock1 + string.Empty));
+            }
             lock1 ++;
             // Values wrap from MAXImage back to 1. For example, with MAXImage 4 the sequence is 4
             // then 1, so 0 is never reached after a click.

@@ -534,8 +534,12 @@ public class GameManager : MonoBehaviour {
 	}
 
 	IEnumerator closeCoro(int second){
+		GameObject panel = waitingPanel;
 		yield return new WaitForSeconds (second);
-		closeWaiting_ ();
+		// 只关闭本协程打开的等待面板，之后新开的不受影响
+		if (waitingPanel == panel) {
+			closeWaiting_ ();
+		}
 	}
 
 	public void goToWB(){

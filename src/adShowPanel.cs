@@ -95,9 +95,9 @@ public class adShowPanel : MonoBehaviour {
             yield return new WaitForSeconds(0.5f);
         }
 
-        //取消警告物体，并设置看广告按钮可操作
+        //取消警告物体，并设置看广告按钮可操作（下载按钮须过半小时）
         lookVedio.GetComponent<Button>().interactable = true;
-        lookVedioByDownload.GetComponent<Button>().interactable = true;
+        lookVedioByDownload.GetComponent<Button>().interactable = Int32.Parse(getTimeC()) - Int32.Parse(getDownlodTime()) >= 1800;
         transform.Find("root/netWorkIsBad").gameObject.SetActive(false);
 
         lookVedioByDownload.gameObject.SetActive(homePanel.isOpen);
@@ -329,7 +329,7 @@ public class adShowPanel : MonoBehaviour {
     public string TimesOut(){
         SystemLanguage language = Application.systemLanguage;//获取当前系统语言
         //SystemLanguage.中国大陆,中国台湾,中国
-        if (language == SystemLanguage.Chinese)
+        if (language == SystemLanguage.Chinese || language == SystemLanguage.ChineseSimplified)
         {
             return "观看视频广告的次数已经用完了。";
         }

@@ -186,13 +186,11 @@ public class uiManager : MonoBehaviour
         }
         else if (tr == btn_home)
         {
-            // Without the ad script there is no banner to hide, so leaving for home is skipped
-            // entirely.
-            if (ad_script.instance == null)
+            // Without the ad script there is no banner to hide; leaving for home goes on either way.
+            if (ad_script.instance != null)
             {
-                return;
+                ad_script.GetInstance().hiedBanner();
             }
-            ad_script.GetInstance().hiedBanner();
             // 122 makes Update skip its timer while the loading scene comes in.
             GameManager.cur_level = 122; //设置等级
             Application.LoadLevelAsync("loading"); //进入加载
@@ -488,11 +486,10 @@ public class uiManager : MonoBehaviour
     public void initItemRoot(int item_count)
     {
         //1.清理原有道具栏List
-        for (int i = 0; i < itemRoot.childCount; i++)
+        for (int i = itemRoot.childCount - 1; i >= 0; i--)
         {
-            // Destroy takes effect at the end of the frame, so old children still count in
-            // childCount until then.
-            Destroy(itemRoot.GetChild(i).gameObject);
+            // DestroyImmediate, so the new slots below are the only children from here on.
+            DestroyImmediate(itemRoot.GetChild(i).gameObject);
         }
 
         int num_itemRoot;//物品父物体里子物体数量
@@ -505,7 +502,7 @@ public class uiManager : MonoBehaviour
             num_itemRoot = item_count;
         }
         //2.复制出跟背包道具数量一样的物体，且保证道具栏子物体数量相同
-        for (int i = 0; i < item_count; i++)
+        for (int i = 0; i < num_itemRoot; i++)
         {
 
             Transform itemChild = Instantiate(itemClone);
@@ -544,7 +541,7 @@ public class uiManager : MonoBehaviour
         //根据道具栏数量依次填入道具信息  
         for (int i = 0; i < item_list.Count; i++)
         {
-            Sprite spr = Resources.Load("item/" + item_list[i], typeof(Sprite)) as Sprite;
+            Sprite spr = Resources.Load((GameManager.cur_level == 1 ? "item/" : "item2/") + item_list[i], typeof(Sprite)) as Sprite;
             if (spr == null)
             {
                 print(item_list[i]);

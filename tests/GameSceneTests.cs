@@ -74,6 +74,7 @@ public class GameSceneTests : GameTest
         Click(Ui + "mask/root/shouqi");
         Host.Wait(0.6f);
         Assert.True(Find(Ui + "Button_setting").activeSelf);
+        ad_script.instance = null;
         Click(Ui + "mask/root/Button_home");
         Host.Wait(1.1f);
         Assert.True(Logged("[scene] loading") && Logged("[scene] home"));

@@ -222,11 +222,17 @@ public class ProgressTests : GameTest
         Application.systemLanguage = SystemLanguage.Japanese;
         Application.internetReachability = NetworkReachability.NotReachable;
         Game(1);
+        PlayerPrefs.SetString("timeDownlod", (Now() - 100).ToString());
         Click(Gold);
         Assert.Equal("広告が準備されていません。もう一度お試しください", TextAt(AD + "netWorkIsBad"));
         Assert.Equal("ビデオを見る", TextAt(AD + "Root/lookVedio/Text"));
         Click(AD + "Root/lookVedio");
         Assert.Equal(3, Gm.getGoldCount());
+        // the ads come ready within the download row's 30-minute wait: the row stays off
+        Application.internetReachability = NetworkReachability.ReachableViaLocalAreaNetwork;
+        Host.Wait(0.6f);
+        Assert.True(Interactable(AD + "Root/lookVedio"));
+        Assert.False(Interactable(AD + "Root/lookVedioByDownload"));
         homePanel.isOpen = true;
         Start("home");
         for (int i = 0; i < 500 && !Host.Logs.Any(l => l.Contains("config.example")); i++) { Host.Step(0.1f); Thread.Sleep(10); }

@@ -9,9 +9,9 @@ public class PuzzleTests : GameTest
 {
     const string Tip = "Canvas_ui/Root/tipPanel_new(Clone)";
 
-    static GameObject BuildPictureLock()
+    static GameObject BuildPictureLock(int start1 = 1)
     {
-        string t = "lock : Change_picture_op_s4_3\n  btnCount = 2\n  MAXImage = 3\n  start1 = 1\n  start2 = 3\n  start3 = 1\n" +
+        string t = "lock : Change_picture_op_s4_3\n  btnCount = 2\n  MAXImage = 3\n  start1 = " + start1 + "\n  start2 = 3\n  start3 = 1\n" +
                    "  a1 = 2\n  a2 = 1\n  a3 = 3\n  saveOpenInfoKey = pic\n  LevelInGame = 1\nlock/ani\n";
         for (int b = 1; b <= 3; b++)
             t += "lock/" + b + " : Image\n" + string.Concat(Enumerable.Range(1, 3).Select(p => "lock/" + b + "/" + p + " : Image\n"));
@@ -71,6 +71,15 @@ public class PuzzleTests : GameTest
         Click("lock/1");
         Click("lock/1");
         Assert.True(Shows(1, 3));
+    }
+
+    [Fact]
+    public void PictureLockStartingWithoutPictureTurnsToTheFirst()
+    {
+        BuildPictureLock(0);
+        Assert.False(Shows(1, 1));
+        Click("lock/1");
+        Assert.True(Shows(1, 1));
     }
 
     // J18: Sequence lock
