@@ -21,7 +21,7 @@ public class GameSceneTests : GameTest
     static void Pick(params string[] names) { foreach (string n in names) uiManager.instance.GetItem(null, n); }
     static int Count(string line) { return Host.Logs.Count(l => l == line); }
 
-    // J11: ads in a level: banner, video button, interstitial every 150 s, banner hidden on leaving.
+    // Ads in a level: banner, video button, interstitial every 150 s, banner hidden on leaving.
     [Fact]
     public void AdsShowInLevelAndHideOnLeaving()
     {
@@ -43,7 +43,7 @@ public class GameSceneTests : GameTest
         Assert.Equal(2, Count("[ad] show video"));
     }
 
-    // J14: the in-game menu hides, comes back, and each button does its part.
+    // The in-game menu hides, comes back, and each button does its part.
     [Fact]
     public void InGameMenuButtons()
     {
@@ -81,7 +81,7 @@ public class GameSceneTests : GameTest
         Assert.Equal(11, Count("[sound] btnCommon"));
     }
 
-    // J15: picked items fly to the bag and are saved; select, look, use, compose; the bag opens and closes.
+    // Picked items fly to the bag and are saved; select, look, use, compose; the bag opens and closes.
     [Fact]
     public void InventoryPickSelectUseCompose()
     {
@@ -118,7 +118,7 @@ public class GameSceneTests : GameTest
         Assert.Same(Resources.Load("item2/g1_kong", typeof(Sprite)), Find(Bar + "/g1_kong/daoju").GetComponent<UnityEngine.UI.Image>().sprite);
     }
 
-    // J16: the level's first scene opens; panels stack, come back, are reused; magnifier; global objects.
+    // The level's first scene opens; panels stack, come back, are reused; magnifier; global objects.
     [Fact]
     public void ScenePanelsStackAndMagnifier()
     {
@@ -149,7 +149,7 @@ public class GameSceneTests : GameTest
         Assert.Null(Gsm.FindGlobalOBJ("key"));
     }
 
-    // J28: items, lock records and open states are still there after a restart.
+    // Items, lock records and open states are still there after a restart.
     [Fact]
     public void SavedGameDataSurvivesRestart()
     {

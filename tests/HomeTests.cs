@@ -19,7 +19,7 @@ public class HomeTests : GameTest
         return parent + "/" + t.GetChild(t.childCount - 1).name;
     }
 
-    // J2: each home button opens its panel, URL or purchase, with the click sound.
+    // Each home button opens its panel, URL or purchase, with the click sound.
     [Fact]
     public void HomeButtons()
     {
@@ -47,7 +47,7 @@ public class HomeTests : GameTest
         Assert.True(Logged("[log] tree_ads"));
     }
 
-    // J3: locks from GetLevelState, a locked level is bought, an unlocked one loads.
+    // Locks from GetLevelState, a locked level is bought, an unlocked one loads.
     [Fact]
     public void LevelSelect()
     {
@@ -71,7 +71,7 @@ public class HomeTests : GameTest
         Assert.True(Logged("[scene] game"));
     }
 
-    // J4: the dots grow, then the game loads, or home when cur_level is 122.
+    // The dots grow, then the game loads, or home when cur_level is 122.
     [Fact]
     public void LoadingScreen()
     {
@@ -107,7 +107,7 @@ PJPanel/bg/goto/t : Text
 PJPanel/bg/close : Button
 ";
 
-    // J13: the rating prompt's texts per language; refuse and close close it, rate opens the URL.
+    // The rating prompt's texts per language; refuse and close close it, rate opens the URL.
     [Fact]
     public void RatingPrompt()
     {
@@ -129,7 +129,7 @@ PJPanel/bg/close : Button
         Assert.Single(Host.Logs, "[url] http://studio.example");
     }
 
-    // J22: the text tables by id for China, Japan and the US (homeTalk's per-country lookup is the mend); testRead prints id 1.
+    // The text tables by id for China, Japan and the US; testRead prints id 1.
     [Fact]
     public void TextTables()
     {
@@ -179,7 +179,7 @@ PJPanel/bg/close : Button
         }
     }
 
-    // J23: each localized string per language, English for any other.
+    // Each localized string per language, English for any other.
     [Fact]
     public void LocalizedStrings()
     {
@@ -220,7 +220,7 @@ PJPanel/bg/close : Button
         return Enumerable.Range(0, root.childCount).Count(i => root.GetChild(i).name == "NoNetPanel(Clone)");
     }
 
-    // J26: offline, NoNetPanel opens from 2 s on, checked every second, only one.
+    // Offline, NoNetPanel opens from 2 s on, checked every second, only one.
     [Fact]
     public void NoNetwork()
     {
@@ -241,7 +241,7 @@ PJPanel/bg/close : Button
         Assert.Equal(0, NoNetPanels());
     }
 
-    // J27: the update check fetches updataURL/GameID.txt; only a newer version opens upDataPanel.
+    // The update check fetches updataURL/GameID.txt; only a newer version opens upDataPanel.
     [Fact]
     public void UpdateCheck()
     {

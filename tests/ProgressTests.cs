@@ -20,7 +20,7 @@ public class ProgressTests : GameTest
 
     static bool Interactable(string path) { return Find(path).GetComponent<Button>().interactable; }
 
-    // J5: level progress records
+    // Level progress records
     [Fact]
     public void LevelProgressRecords()
     {
@@ -53,7 +53,7 @@ public class ProgressTests : GameTest
         Assert.True(GameManager.CanShowFirstTip());
     }
 
-    // J6: coins
+    // Coins
     [Fact]
     public void CoinsStartAtThreeAndLabelsFollow()
     {
@@ -68,7 +68,7 @@ public class ProgressTests : GameTest
         Assert.Equal("X9", TextAt(Gold + "/Text"));
     }
 
-    // J7: hints from the help button
+    // Hints from the help button
     [Fact]
     public void HelpButtonOpensBuysOrSendsToStore()
     {
@@ -95,7 +95,7 @@ public class ProgressTests : GameTest
         Assert.True(Logged("[log] tree_alltips"));
     }
 
-    // J8: help pages
+    // Help pages
     [Fact]
     public void HelpPagesTurnWhenOwnedOrPaid()
     {
@@ -129,7 +129,7 @@ public class ProgressTests : GameTest
         }
     }
 
-    // J9: China pay
+    // China pay
     [Fact]
     public void ChinaPayPanelDeviceAndResults()
     {
@@ -159,7 +159,7 @@ public class ProgressTests : GameTest
         Assert.Equal(1, GameManager.GetLevelState(2));
     }
 
-    // J10: store pay overseas
+    // Store pay overseas
     [Fact]
     public void OverseasStoreInitPriceAndRefusal()
     {
@@ -182,7 +182,7 @@ public class ProgressTests : GameTest
         Assert.Equal(0, GameManager.GetLevelState(2));
     }
 
-    // J12: free coins panel
+    // Free coins panel
     [Fact]
     public void FreeCoinsPanelVideosReviewAndWeibo()
     {
@@ -215,7 +215,7 @@ public class ProgressTests : GameTest
         Assert.Equal(14, Gm.getGoldCount());
     }
 
-    // J12: offline the panel says ads are not ready
+    // Offline the panel says ads are not ready
     [Fact]
     public void FreeCoinsPanelOfflineSaysNotReady()
     {

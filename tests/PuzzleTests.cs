@@ -45,7 +45,7 @@ public class PuzzleTests : GameTest
         return gameSceneManager.instance.showPanel("Event_g3_zhi1").transform;
     }
 
-    // J17: Picture lock
+    // Picture lock
     [Fact]
     public void PictureLockCyclesAndOpens()
     {
@@ -82,7 +82,7 @@ public class PuzzleTests : GameTest
         Assert.True(Shows(1, 1));
     }
 
-    // J18: Sequence lock
+    // Sequence lock
     [Fact]
     public void SequenceLockOpensInOrderAndClosesSaved()
     {
@@ -115,7 +115,7 @@ public class PuzzleTests : GameTest
         Assert.DoesNotContain(Host.Logs, s => s.StartsWith("[error]"));
     }
 
-    // J19: Paper piece
+    // Paper piece
     [Fact]
     public void PaperPieceShowsPictureTwoWhenRecordsSet()
     {
@@ -132,7 +132,7 @@ public class PuzzleTests : GameTest
         Assert.Equal(0, SQLManager.GetInstance().GetOverGuiZi(2, 4, 15));
     }
 
-    // J20: Level-end screens
+    // Level-end screens
     [Theory]
     [InlineData("Over1Tip", "You finally got out of here.")]
     [InlineData("Over2Tip", "You found the way home.")]
@@ -155,7 +155,7 @@ public class PuzzleTests : GameTest
         Assert.True(Logged("[scene] home"));
     }
 
-    // J20: Level-end screens with one tip
+    // Level-end screens with one tip
     [Theory]
     [InlineData("Over1Tip_1", "Chapter one complete.", 3)]
     [InlineData("Over3Tip_1", "You seem to have fallen asleep...", 2)]
@@ -171,7 +171,7 @@ public class PuzzleTests : GameTest
         Assert.Null(Find(Tip));
     }
 
-    // J21: Achievements
+    // Achievements
     [Fact]
     public void AchievementsFileFlagsAndPaperPieces()
     {
@@ -202,7 +202,7 @@ public class PuzzleTests : GameTest
         Assert.True(w.GetInfo(6));
     }
 
-    // J24: Talk, choice, tips, messages
+    // Talk, choice, tips, messages
     [Fact]
     public void TalkChoiceTipsAndMessages()
     {
@@ -246,7 +246,7 @@ public class PuzzleTests : GameTest
         Assert.Null(Find("Canvas_ui/Root/messageBox(Clone)"));
     }
 
-    // J25: Waiting panel
+    // Waiting panel
     [Fact]
     public void WaitingPanelPlacesClosesAndStays()
     {

@@ -3,7 +3,7 @@ using Xunit;
 
 public class StartTests : GameTest
 {
-    // J1: the home screen of a fresh install.
+    // The home screen of a fresh install.
     [Fact]
     public void HomeScreenShowsCoinsLabelsAndMusic()
     {
