@@ -436,7 +436,7 @@ public class GameManager : MonoBehaviour {
 		}
 		closeWaiting_ ();
 		GameObject go = Resources.Load ("Prefabs/public/waiting") as GameObject;
-		go =  GameObject.Instantiate(go) as GameObject;
+		go =  GameObject.Instantiate(go);
 		if (gameSceneManager.instance == null){
 			go.transform.SetParent (GameObject.Find ("Canvas_scene").transform,false); 
 		

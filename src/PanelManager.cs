@@ -31,7 +31,7 @@ public class PanelManager : MonoBehaviour {
 			Debug.Log ("PanelManager: 没有找到面板 " + path);
 			return null;
 		}
-		return Instantiate (prefab, parent) as GameObject;
+		return Instantiate (prefab, parent);
 	}
 
 	/// <summary>
@@ -57,7 +57,7 @@ public class PanelManager : MonoBehaviour {
 		}
 		if (panel == null) {
 			GameObject root = GameObject.Find ("Canvas_scene/PanelRoot");
-			panel = Instantiate (prefab, root != null ? root.transform : null) as GameObject;
+			panel = Instantiate (prefab, root != null ? root.transform : null);
 			panel.name = panelName;
 			loadedPanels [fullPath] = panel;
 		} else {

@@ -47,7 +47,7 @@ public class biaobaiTalk : MonoBehaviour {
     void newRead(){
         XmlDocument doc = new XmlDocument();//实例化一个xmlDocument类的对象并将xml文件里面的内容加载进来
         doc.XmlResolver = null;
-        TextAsset text = (Resources.Load("Data/biaobaiPanel")) as TextAsset;
+        TextAsset text = Resources.Load("Data/biaobaiPanel") as TextAsset;
         doc.LoadXml(text.text);
         
         XmlNodeList nl = null;

@@ -82,7 +82,7 @@ public class gameSceneManager : MonoBehaviour {
     }
 
   	public GameObject showPanel(string panelName, bool heidLastPanel = true){
-		return (GameObject)PanelManager.GetInstance().Load("game"+GameManager.cur_level+"/scene/", panelName,heidLastPanel);
+		return PanelManager.GetInstance().Load("game"+GameManager.cur_level+"/scene/", panelName,heidLastPanel);
     }
 
 	public void lastPanel(bool showInit=false,bool dele = false){

@@ -369,14 +369,14 @@ public class uiManager : MonoBehaviour
             deleImage();
             for (int i = 0; i < itemListName.Count; i++)
             {
-                addItem1(((string)(itemListName[i])), (i));
+                addItem1((string)itemListName[i], i);
             }
         }
         else
         {
             for (int i = 0; i < itemRoot.childCount; i++)
             {
-                if ((itemRoot.GetChild(i)).name == itemName)
+                if (itemRoot.GetChild(i).name == itemName)
                 {
                     // DestroyImmediate makes childCount drop at once, which the height check below
                     // relies on.
@@ -604,7 +604,7 @@ public class uiManager : MonoBehaviour
         }
         // A copy is animated so the scene object itself is left alone; reparenting with true keeps
         // its on-screen position while moving it under the overlay.
-        GameObject copy_go = Instantiate(item.gameObject, item.position, item.rotation, item.parent) as GameObject;
+        GameObject copy_go = Instantiate(item.gameObject, item.position, item.rotation, item.parent);
         item = copy_go.transform;
 
         item.SetParent(this.transform, true);
@@ -670,7 +670,7 @@ public class uiManager : MonoBehaviour
             // is reused rather than stacked.
             if (showOBJ6 == null || !showOBJ6.gameObject.activeSelf)
             {
-                showOBJ6 = PanelManager.GetInstance().Load(string.Empty, "Event_Look") as GameObject;
+                showOBJ6 = PanelManager.GetInstance().Load(string.Empty, "Event_Look");
             }
             showOBJ6.SendMessage("show");
         }
@@ -679,7 +679,7 @@ public class uiManager : MonoBehaviour
             closePanel(showOBJ7);
             if (showOBJ7 == null || !showOBJ7.gameObject.activeSelf)
             {
-                showOBJ7 = PanelManager.GetInstance().Load("ComonPanel/","Event_g5_tuzi_LookItem") as GameObject;
+                showOBJ7 = PanelManager.GetInstance().Load("ComonPanel/","Event_g5_tuzi_LookItem");
             }
         }
 
@@ -706,7 +706,7 @@ public class uiManager : MonoBehaviour
                 closePanel(zhiOBJ);
                 if (zhiOBJ == null || !zhiOBJ.gameObject.activeSelf)
                 {
-                    zhiOBJ = PanelManager.GetInstance().Load(string.Empty, "Event_zhi") as GameObject;
+                    zhiOBJ = PanelManager.GetInstance().Load(string.Empty, "Event_zhi");
                 }
                 zhiOBJ.SendMessage("show");
                 return;
@@ -726,7 +726,7 @@ public class uiManager : MonoBehaviour
                 closePanel(zhiOBJ);
                 if (zhiOBJ == null || !zhiOBJ.gameObject.activeSelf)
                 {
-                    zhiOBJ = PanelManager.GetInstance().Load(string.Empty, "Event_zhi") as GameObject;
+                    zhiOBJ = PanelManager.GetInstance().Load(string.Empty, "Event_zhi");
                 }
                 zhiOBJ.SendMessage("show");
                 return;
