@@ -129,28 +129,28 @@ public class GameManager : MonoBehaviour {
 		return false;
 	}
 	public int GetCurLevel(){
-		return UnityEngine.PlayerPrefs.GetInt ("curLevel", 1);
+		return PlayerPrefs.GetInt ("curLevel", 1);
 	}
 	public void SetCurLevel(int level){
-		UnityEngine.PlayerPrefs.SetInt ("curLevel", level);
+		PlayerPrefs.SetInt ("curLevel", level);
 	}
 	public int GetIsPassOver(int level){
-		return UnityEngine.PlayerPrefs.GetInt("IsPassOver"+level,0);
+		return PlayerPrefs.GetInt("IsPassOver"+level,0);
 	}
 	/// <summary>
 	/// Marks cur_level as passed; only level 1 also unlocks level 2 here.
 	/// </summary>
 	public void SetIsPassOver(){
-		UnityEngine.PlayerPrefs.SetInt ("IsPassOver"+cur_level, 1);
+		PlayerPrefs.SetInt ("IsPassOver"+cur_level, 1);
 		if (cur_level == 1) {
 			UnlockLevel (2);
 		}
 	}
 	public static int GetLevel1Step(){
-		return UnityEngine.PlayerPrefs.GetInt ("Level1Step",1);
+		return PlayerPrefs.GetInt ("Level1Step",1);
 	}
 	public static void SetLevel1Step(int step){
-		UnityEngine.PlayerPrefs.SetInt ("Level1Step", step);
+		PlayerPrefs.SetInt ("Level1Step", step);
 	}
 	public void BuylevelUnlock(){
 		if (LevelPanel.instance != null) {
@@ -259,7 +259,7 @@ public class GameManager : MonoBehaviour {
 		PurchaseManager.GetInstance ().Buyproduct("tree_ads");
 	}
 	public static void SetPJState(){
-		UnityEngine.PlayerPrefs.SetInt ("hasPJ", 1);
+		PlayerPrefs.SetInt ("hasPJ", 1);
 	}
 	//设置关卡状态
 	public static int GetLevelState(int level){
@@ -358,7 +358,7 @@ public class GameManager : MonoBehaviour {
 		}
 	}
 	public void showStore(){
-		GameObject storePanel= PanelManager.GetInstance().LoadOther ("Prefabs/public/storePanel",GameObject.Find ("Canvas_ui/Root").transform);
+		PanelManager.GetInstance().LoadOther ("Prefabs/public/storePanel",GameObject.Find ("Canvas_ui/Root").transform);
 	}
 
 	public void BuyProduct(string productName){
@@ -416,7 +416,7 @@ public class GameManager : MonoBehaviour {
 	public void addGold(int gold){
 		if (cur_level != 0 && gameSceneManager.instance != null) {
 
-			GameObject.Find ("Canvas_ui/Root/uiPanel/mask/root/Button_Gold/Text").GetComponent<UnityEngine.UI.Text> ().text = "X" + GetInstance ().getGoldCount ();
+			GameObject.Find ("Canvas_ui/Root/uiPanel/mask/root/Button_Gold/Text").GetComponent<Text> ().text = "X" + GetInstance ().getGoldCount ();
 		}
 		PanelManager.GetInstance ().closeWaiting ();
 	}
@@ -526,7 +526,7 @@ public class GameManager : MonoBehaviour {
 	/// showTipOBJ as its object argument.
 	/// </summary>
 	public void showSelep(int id,float time){
-		GameObject go = PanelManager.GetInstance ().LoadOther ( "Prefabs/public/sleepPanel",GameObject.Find ("Canvas_ui/Root").transform);
+		PanelManager.GetInstance ().LoadOther ( "Prefabs/public/sleepPanel",GameObject.Find ("Canvas_ui/Root").transform);
 		timerManager.GetInstance ().addTimer (time,showTipOBJ,id);
 	}
 	void showTipOBJ(int id,System.Object obj){

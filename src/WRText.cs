@@ -9,7 +9,7 @@ public class WRText : MonoBehaviour
 
     ArrayList infoall;
 
-    public UnityEngine.GUISkin skin;
+    public GUISkin skin;
 
     public static WRText instance;
     // Use this for initialization

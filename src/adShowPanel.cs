@@ -113,10 +113,7 @@ public class adShowPanel : MonoBehaviour {
     string getTimeC()
     {
         //当前方法的调用要根据终端用户当前“时区”与“夏积时制”更改而自动调整，世界任何地方调用此方法都会得到相同的结果值 
-        DateTime d1 = TimeZone.CurrentTimeZone.ToLocalTime(new DateTime(1970, 1, 1, 0, 0, 0, 0));
-        DateTime dt = DateTime.Now;
-        long sc = (long)Math.Round((dt - d1).TotalMilliseconds, MidpointRounding.AwayFromZero);
-        return (ConvertDateTimeInt(dt)).ToString();
+        return ConvertDateTimeInt(DateTime.Now).ToString();
     }
 
     int ConvertDateTimeInt(DateTime time)
@@ -161,8 +158,7 @@ public class adShowPanel : MonoBehaviour {
 
     void addGoldByLook(int numb)
     {
-        int count = 0;
-        count = PlayerPrefs.GetInt("LookCount", 0);
+        int count = PlayerPrefs.GetInt("LookCount", 0);
         print("今天送的次数" + count);
         if (count == 0)
         {

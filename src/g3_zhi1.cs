@@ -9,8 +9,7 @@ public class g3_zhi1 : MonoBehaviour {
         object state2 = SQLManager.GetInstance().GetOverGuiZi(2, 4, 5);
         object state3 = SQLManager.GetInstance().GetOverGuiZi(2, 3, 6);
         // The second picture is shown only when all three records are greater than zero.
-        bool bo = (int)state1 > 0 && (int)state2 > 0 && (int)state3 > 0;
-        if (bo)
+        if ((int)state1 > 0 && (int)state2 > 0 && (int)state3 > 0)
         {
             transform.Find("2").gameObject.SetActive(true);
             transform.Find("1").gameObject.SetActive(false);

@@ -42,7 +42,7 @@ public class homePanel : MonoBehaviour
         instance = this;
         // Asks for the interstitial ad early so it is loaded before it is shown.
         ad_script.GetInstance().RequestInter();//预加载插页广告
-        var s = ad_SQL.GetInstance();
+        ad_SQL.GetInstance();
 		GameManager.GetInstance();
         // Level 1 is unlocked on every start, so a fresh install always has a playable level.
         GameManager.UnlockLevel(1);
