@@ -4,21 +4,21 @@ using UnityEngine.UI;
 
 public class loadingText : MonoBehaviour {
 
-    Text tt;
+    Text dots;
 
 	// Use this for initialization
 	void Start () {
 
-        tt = transform.GetComponent<Text>();
+        dots = transform.GetComponent<Text>();
 
-        over();
+        playDots();
 	}
 
-    void over()
+    void playDots()
     {
-        tt.text = string.Empty;
+        dots.text = string.Empty;
 
-        tt.DOText(".....",1).OnKill(over);
+        dots.DOText(".....",1).OnKill(playDots);
     }
 	
 	// Update is called once per frame

@@ -145,14 +145,14 @@ public class uiManager : MonoBehaviour
     }
     /// <summary>
     /// Toggles the inventory bar. Opening activates it first so the slide to 524 is visible;
-    /// closing slides to 655 and deactivates in heid1 only after the slide, so the bar never
+    /// closing slides to 655 and deactivates in hideInventory only after the slide, so the bar never
     /// vanishes mid-move.
     /// </summary>
     void showInventory()
     {
         if (itemRootShow.gameObject.activeSelf)
         {
-            itemRootShow.DOLocalMoveX(655, 0.5f).OnKill(heid1);
+            itemRootShow.DOLocalMoveX(655, 0.5f).OnKill(hideInventory);
             // The collapse button is hidden at once so it can't be tapped again while the bar is
             // sliding out.
             huiquBtn.gameObject.SetActive(false);
@@ -162,17 +162,17 @@ public class uiManager : MonoBehaviour
             itemRootShow.gameObject.SetActive(true);
             beibao.gameObject.SetActive(false);
             openBeibao.gameObject.SetActive(true);
-            itemRootShow.DOLocalMoveX(524, 0.5f).OnKill(show1);
+            itemRootShow.DOLocalMoveX(524, 0.5f).OnKill(showHuiquBtn);
         }
         
     }
-    void heid1()
+    void hideInventory()
     {
         itemRootShow.gameObject.SetActive(false);
         beibao.gameObject.SetActive(true);
         openBeibao.gameObject.SetActive(false);
     }
-    void show1()
+    void showHuiquBtn()
     {
         huiquBtn.gameObject.SetActive(true);
     }
@@ -369,7 +369,7 @@ public class uiManager : MonoBehaviour
             deleImage();
             for (int i = 0; i < itemListName.Count; i++)
             {
-                addItem1((string)itemListName[i], i);
+                fillSlot((string)itemListName[i], i);
             }
         }
         else
@@ -411,7 +411,7 @@ public class uiManager : MonoBehaviour
     /// Fills slot i with an item's icon and click handler; used when repacking after a removal, and
     /// the first six indices always reuse existing slots.
     /// </summary>
-    private void addItem1(string itemName, int i)
+    private void fillSlot(string itemName, int i)
     {
         Transform itemChild;
         if (i < 6)
@@ -530,7 +530,7 @@ public class uiManager : MonoBehaviour
     /// <summary>
     /// 初始化背包内容 展示在道具栏上
     /// </summary>
-    void intItemList()
+    void initItemList()
     {
         //获取当前背包内容
         List<string> item_list = gameSceneManager.instance.itemList;
@@ -615,18 +615,18 @@ public class uiManager : MonoBehaviour
         item.GetComponent<Image>().material = null;
 
         item.DOLocalMove(new Vector3(0, 0, 0), 0.5f);
-        // Grows to double size at the screen centre for 0.5 s, then onOver1 sends it to the bag.
-        item.DOScale(2f, 0.5f).OnKill(() => onOver1(item, itemName));
+        // Grows to double size at the screen centre for 0.5 s, then flyToBag sends it to the bag.
+        item.DOScale(2f, 0.5f).OnKill(() => flyToBag(item, itemName));
 
 
     }
     /// <summary>
-    /// Shrinks to nothing over 0.5 s while flying to the bag; onOver2 adds the item only after the
+    /// Shrinks to nothing over 0.5 s while flying to the bag; putInBag adds the item only after the
     /// shrink ends.
     /// </summary>
-    void onOver1(Transform item, string itemName)
+    void flyToBag(Transform item, string itemName)
     {
-        item.DOScale(0f, 0.5f).OnKill(() => onOver2(item, itemName));
+        item.DOScale(0f, 0.5f).OnKill(() => putInBag(item, itemName));
         if (itemRootShow.gameObject.activeSelf)
         {
             // With the bar open the copy flies toward the row the new item will fill, y = 100 -
@@ -649,7 +649,7 @@ public class uiManager : MonoBehaviour
 
 
     }
-    void onOver2(Transform item, string itemName)
+    void putInBag(Transform item, string itemName)
     {
         item.gameObject.SetActive(false);
         // The item joins the scene's list only here, after the animation.
