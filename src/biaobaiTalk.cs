@@ -5,14 +5,14 @@ using System.Collections.Generic;
 public class biaobaiTalk : MonoBehaviour {
 
     //语言和国家地区词典
-    public static Dictionary<string, Dictionary<string, string>> langhuageDire = new Dictionary<string, Dictionary<string, string>>();
+    public static Dictionary<string, Dictionary<string, string>> languageDic = new Dictionary<string, Dictionary<string, string>>();
 
     public static biaobaiTalk instance;
 
     // Use this for initialization
     void Start () {
         instance = this;
-        if (langhuageDire.Count == 0){
+        if (languageDic.Count == 0){
             newRead();
         }
 	}
@@ -32,15 +32,15 @@ public class biaobaiTalk : MonoBehaviour {
             country = "美国";
         }
 
-        if (!langhuageDire.ContainsKey(string.Empty + gameID)){
+        if (!languageDic.ContainsKey(string.Empty + gameID)){
             print("当前EXCEl里没有该游戏提示，请添加GameID--" + gameID);
             return string.Empty;
         }
-        if (!langhuageDire[string.Empty + gameID].ContainsKey(country)){
+        if (!languageDic[string.Empty + gameID].ContainsKey(country)){
             print("当前EXCEl里没有该国家提示，请添加Contury--"+country);
             return string.Empty;
         }
-        return langhuageDire[string.Empty + gameID][country];
+        return languageDic[string.Empty + gameID][country];
     }
 
     //读取XML
@@ -50,43 +50,43 @@ public class biaobaiTalk : MonoBehaviour {
         TextAsset text = Resources.Load("Data/biaobaiPanel") as TextAsset;
         doc.LoadXml(text.text);
         
-        XmlNodeList nl = null;
-        foreach (XmlNode x in doc.LastChild.ChildNodes){
-            if (x.Attributes.Count > 0){
-                if (x.Attributes[0].Value == "Sheet1"){
-                    nl = x.FirstChild.ChildNodes;
+        XmlNodeList nodeList = null;
+        foreach (XmlNode sheet in doc.LastChild.ChildNodes){
+            if (sheet.Attributes.Count > 0){
+                if (sheet.Attributes[0].Value == "Sheet1"){
+                    nodeList = sheet.FirstChild.ChildNodes;
                 }
             }
         }
 
-        if (nl != null) {
+        if (nodeList != null) {
             int i = 0;
-            foreach (XmlNode nl2 in nl){
-                if (nl2.Name == "Row"){
+            foreach (XmlNode row in nodeList){
+                if (row.Name == "Row"){
                     i++;
                     if (i == 1){
                         continue;
                     }
-                    if (nl2.ChildNodes[0] != null && nl2.ChildNodes[0].ChildNodes[0] != null)
+                    if (row.ChildNodes[0] != null && row.ChildNodes[0].ChildNodes[0] != null)
                     {
-                        Dictionary<string, string> tem = new Dictionary<string, string>();
+                        Dictionary<string, string> dicOneKey = new Dictionary<string, string>();
 
-                        string ID = nl2.ChildNodes[0].ChildNodes[0].InnerText;//获取根元素的对应属性的数据
-                        string Contury = nl2.ChildNodes[1].ChildNodes[0].InnerText;
-                        string info = nl2.ChildNodes[2].ChildNodes[0].InnerText;
+                        string id = row.ChildNodes[0].ChildNodes[0].InnerText;//获取根元素的对应属性的数据
+                        string country = row.ChildNodes[1].ChildNodes[0].InnerText;
+                        string info = row.ChildNodes[2].ChildNodes[0].InnerText;
 
-                        tem.Add(Contury, info);
+                        dicOneKey.Add(country, info);
 
-                        if (ID == string.Empty){
+                        if (id == string.Empty){
                             return;
                         }
-                        if (!langhuageDire.ContainsKey(ID)){
-                            langhuageDire.Add(ID, tem);
+                        if (!languageDic.ContainsKey(id)){
+                            languageDic.Add(id, dicOneKey);
                         }else{
-                            if (!langhuageDire[ID].ContainsKey(Contury)){
-                                langhuageDire[ID].Add(Contury, info);
+                            if (!languageDic[id].ContainsKey(country)){
+                                languageDic[id].Add(country, info);
                             }else{
-                                langhuageDire[ID][Contury] = info;
+                                languageDic[id][country] = info;
                             }
                         }
                     }

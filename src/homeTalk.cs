@@ -7,12 +7,12 @@ public class homeTalk : MonoBehaviour
    /// <summary>
    /// Static, so the parsed table lives across scenes and is loaded only once per run.
    /// </summary>
-   public static Dictionary<string, Dictionary<string, string>> langhuageDire = new Dictionary<string, Dictionary<string, string>>();
+   public static Dictionary<string, Dictionary<string, string>> languageDic = new Dictionary<string, Dictionary<string, string>>();
     void Start()
     {
         instance = this;
         // This skips the re-parse when another instance has already filled the table.
-        if (langhuageDire.Count == 0)
+        if (languageDic.Count == 0)
         {
             newRead();
         }
@@ -24,36 +24,36 @@ public class homeTalk : MonoBehaviour
     /// </summary>
     public static string getInfo(int gameID)
     {
-        string contury=string.Empty;
+        string country=string.Empty;
         switch (Application.systemLanguage)
         {
             case SystemLanguage.ChineseSimplified:
             case SystemLanguage.Chinese:
             case SystemLanguage.ChineseTraditional:
-                contury = "中国";
+                country = "中国";
                 break;
             case SystemLanguage.Japanese:
-                contury = "日本";
+                country = "日本";
                 break;
             default:
-                contury = "美国";
+                country = "美国";
                 break;
         }
-        if (!langhuageDire.ContainsKey(gameID + string.Empty))
+        if (!languageDic.ContainsKey(gameID + string.Empty))
         {
             print("当前EXCEl里没有该游戏提示，请添加GameID--" + gameID);
             return string.Empty;
         }
         else
         {
-            if (!langhuageDire[gameID + string.Empty].ContainsKey(contury))
+            if (!languageDic[gameID + string.Empty].ContainsKey(country))
             {
-                print("当前EXCEl里没有该国家提示，请添加Contury--" + contury);
+                print("当前EXCEl里没有该国家提示，请添加Contury--" + country);
                 return string.Empty;
             }
             else
             {
-                return langhuageDire[gameID + string.Empty][contury];
+                return languageDic[gameID + string.Empty][country];
             }
         }
     }
@@ -65,22 +65,22 @@ public class homeTalk : MonoBehaviour
         TextAsset textAsset = Resources.Load("Data/homeTalk") as TextAsset;
         doc.LoadXml(textAsset.text);
         XmlNodeList nodeList = null;
-        foreach (XmlNode n in doc.LastChild.ChildNodes)
+        foreach (XmlNode sheet in doc.LastChild.ChildNodes)
         {
-            if(n.Attributes.Count>0)
+            if(sheet.Attributes.Count>0)
             {
-                if (n.Attributes[0].Value == "Sheet1")
+                if (sheet.Attributes[0].Value == "Sheet1")
                 {
-                    nodeList = n.FirstChild.ChildNodes;
+                    nodeList = sheet.FirstChild.ChildNodes;
                 }
             }
         }
         if(nodeList!=null)
         {
             int i = 0;
-            foreach (XmlNode n in nodeList)
+            foreach (XmlNode row in nodeList)
             {
-                if (n.Name == "Row")
+                if (row.Name == "Row")
                 {
                     i++;
                     // The first row is the header and holds no data.
@@ -88,35 +88,35 @@ public class homeTalk : MonoBehaviour
                     {
                         continue;
                     }
-                    if (n.ChildNodes[0] != null && n.ChildNodes[0].ChildNodes[0]!=null)
+                    if (row.ChildNodes[0] != null && row.ChildNodes[0].ChildNodes[0]!=null)
                     {
-                        Dictionary<string, string> dicNoeKey = new Dictionary<string, string>();
-                        string gameid= n.ChildNodes[0].ChildNodes[0].InnerText;
+                        Dictionary<string, string> dicOneKey = new Dictionary<string, string>();
+                        string gameid= row.ChildNodes[0].ChildNodes[0].InnerText;
                         // Each row needs at least three cells: id, country and text. Fewer cells
                         // throw here.
-                        string contury = n.ChildNodes[1].ChildNodes[0].InnerText;
-                        string langInfo = n.ChildNodes[2].ChildNodes[0].InnerText;
-                        dicNoeKey.Add(contury, langInfo);
+                        string country = row.ChildNodes[1].ChildNodes[0].InnerText;
+                        string langInfo = row.ChildNodes[2].ChildNodes[0].InnerText;
+                        dicOneKey.Add(country, langInfo);
                         // A row with an empty id stops the whole parse, so any rows after it are
                         // never read.
                         if (gameid == string.Empty)
                         {
                             return;
                         }
-                        if (!langhuageDire.ContainsKey(gameid))
+                        if (!languageDic.ContainsKey(gameid))
                         {
-                            langhuageDire.Add(gameid, dicNoeKey);
+                            languageDic.Add(gameid, dicOneKey);
                         }
                         else
                         {
-                            if (!langhuageDire[gameid].ContainsKey(contury))
+                            if (!languageDic[gameid].ContainsKey(country))
                             {
-                                langhuageDire[gameid].Add(contury, langInfo);
+                                languageDic[gameid].Add(country, langInfo);
                             }
                             else
                             {
                                 // When the same country and id appear again, the later row wins.
-                                langhuageDire[gameid][contury]= langInfo;
+                                languageDic[gameid][country]= langInfo;
                             }
                         }
                     }

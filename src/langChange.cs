@@ -5,7 +5,7 @@ public static class langChange
     /// Message text for the current system language. Any language without a case falls back to
     /// English.
     /// </summary>
-    public static string text1()
+    public static string GetPassLastLevelText()
     {
 
         switch (Application.systemLanguage)
@@ -27,7 +27,7 @@ public static class langChange
                 return "You have to get through the last level";
         }
     }
-    public static string text2()
+    public static string GetUnlockInAdvanceText()
     {
         switch (Application.systemLanguage)
         {

@@ -9,7 +9,7 @@ public class otherInfo : MonoBehaviour {
     void Awake()
     {
         instance = this;
-        if (langhuageDire.Count == 0)
+        if (languageDic.Count == 0)
         {
             newRead();
         }
@@ -32,20 +32,20 @@ public class otherInfo : MonoBehaviour {
             gameCountry = "USA";
         }
        
-        if (!langhuageDire.ContainsKey(string.Empty+gameID))
+        if (!languageDic.ContainsKey(string.Empty+gameID))
         {
             print("当前EXCEl里没有该游戏提示，请添加GameID--"+gameID);
             return string.Empty;
         }
-        if (!langhuageDire[string.Empty + gameID].ContainsKey(gameCountry))
+        if (!languageDic[string.Empty + gameID].ContainsKey(gameCountry))
         {
             print("当前EXCEl里没有该国家提示，请添加Contury--" + gameCountry);
             return string.Empty;
         }
-        return langhuageDire[string.Empty + gameID][gameCountry];
+        return languageDic[string.Empty + gameID][gameCountry];
     }
 
-    public static Dictionary<string, Dictionary<string, string>> langhuageDire = new Dictionary<string, Dictionary<string, string>>();
+    public static Dictionary<string, Dictionary<string, string>> languageDic = new Dictionary<string, Dictionary<string, string>>();
 
 
     void newRead()
@@ -54,54 +54,54 @@ public class otherInfo : MonoBehaviour {
         TextAsset textAsset = Resources.Load("Data/OtherInfo") as TextAsset;
         xmlDoc.LoadXml(textAsset.text);
 
-        XmlNodeList xns = null;
-        foreach (XmlNode xn in xmlDoc.LastChild.ChildNodes)
+        XmlNodeList nodeList = null;
+        foreach (XmlNode sheet in xmlDoc.LastChild.ChildNodes)
         {
-            if (xn.Attributes.Count > 0 && xn.Attributes[0].Value == "Sheet1")
+            if (sheet.Attributes.Count > 0 && sheet.Attributes[0].Value == "Sheet1")
             {
-                 xns = xn.FirstChild.ChildNodes;
+                 nodeList = sheet.FirstChild.ChildNodes;
             }
         }           
 
-        if (xns != null)
+        if (nodeList != null)
         {
             int first = 0;
-            foreach (XmlNode xn in xns)
+            foreach (XmlNode row in nodeList)
             {
-                if (xn.Name == "Row")
+                if (row.Name == "Row")
                 {
                     first++;
                     if (first == 1)
                     {
                         continue;
                     }
-                    if (xn.ChildNodes[0] != null && xn.ChildNodes[0].ChildNodes[0] != null)
+                    if (row.ChildNodes[0] != null && row.ChildNodes[0].ChildNodes[0] != null)
                     {
-                        Dictionary<string, string> di = new Dictionary<string, string>();
-                        string ch = xn.ChildNodes[0].ChildNodes[0].InnerText;
-                        string id = xn.ChildNodes[1].ChildNodes[0].InnerText;
-                        string des = xn.ChildNodes[2].ChildNodes[0].InnerText;
-                        di.Add(ch, des);
+                        Dictionary<string, string> dicOneKey = new Dictionary<string, string>();
+                        string country = row.ChildNodes[0].ChildNodes[0].InnerText;
+                        string id = row.ChildNodes[1].ChildNodes[0].InnerText;
+                        string des = row.ChildNodes[2].ChildNodes[0].InnerText;
+                        dicOneKey.Add(country, des);
 
-                        if (ch == string.Empty)
+                        if (country == string.Empty)
                         {
                             return;
                         }
 
-                        if (!langhuageDire.ContainsKey(id))
+                        if (!languageDic.ContainsKey(id))
                         {
-                            langhuageDire.Add(id, di);
+                            languageDic.Add(id, dicOneKey);
                         }
                         else
                         {
-                            if (!langhuageDire[id].ContainsKey(ch))
+                            if (!languageDic[id].ContainsKey(country))
                             {
-                                langhuageDire[id].Add(ch, des);
+                                languageDic[id].Add(country, des);
                             }
                             else
                             {
                                 
-                                langhuageDire[id][ch] = des;
+                                languageDic[id][country] = des;
                             }
                         }
                         

@@ -8,11 +8,11 @@ using System.Collections.Generic;
 /// </summary>
 public class readTipData
 {
-    static Dictionary<string, Dictionary<string, string>> langhuageDire;
+    static Dictionary<string, Dictionary<string, string>> languageDic;
 
     public static string getInfo(int level, int page)
     {
-        if (langhuageDire == null)
+        if (languageDic == null)
         {
             newRead();
         }
@@ -31,22 +31,22 @@ public class readTipData
             country = "USA";
         }
         string id = string.Empty + (level * 100 + page);
-        if (!langhuageDire.ContainsKey(id))
+        if (!languageDic.ContainsKey(id))
         {
             Debug.Log("当前EXCEl里没有该帮助提示，请添加ID--" + id);
             return string.Empty;
         }
-        if (!langhuageDire[id].ContainsKey(country))
+        if (!languageDic[id].ContainsKey(country))
         {
             Debug.Log("当前EXCEl里没有该国家提示，请添加Contury--" + country);
             return string.Empty;
         }
-        return langhuageDire[id][country];
+        return languageDic[id][country];
     }
 
     static void newRead()
     {
-        langhuageDire = new Dictionary<string, Dictionary<string, string>>();
+        languageDic = new Dictionary<string, Dictionary<string, string>>();
         TextAsset textAsset = Resources.Load("Data/tipData") as TextAsset;
         if (textAsset == null)
         {
@@ -66,13 +66,13 @@ public class readTipData
             {
                 if (row.Name != "Row" || row.ChildNodes.Count < 3) continue;
                 if (header) { header = false; continue; }
-                string ch = row.ChildNodes[0].InnerText;
+                string country = row.ChildNodes[0].InnerText;
                 string id = row.ChildNodes[1].InnerText;
-                if (!langhuageDire.ContainsKey(id))
+                if (!languageDic.ContainsKey(id))
                 {
-                    langhuageDire.Add(id, new Dictionary<string, string>());
+                    languageDic.Add(id, new Dictionary<string, string>());
                 }
-                langhuageDire[id][ch] = row.ChildNodes[2].InnerText;
+                languageDic[id][country] = row.ChildNodes[2].InnerText;
             }
         }
     }

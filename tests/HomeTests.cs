@@ -160,9 +160,9 @@ PJPanel/bg/close : Button
         Start("home");
         var tables = new (Dictionary<string, Dictionary<string, string>>, Func<int, string>, string)[]
         {
-            (otherInfo.langhuageDire, otherInfo.getInfo, "USA"),
-            (homeTalk.langhuageDire, homeTalk.getInfo, "美国"),
-            (biaobaiTalk.langhuageDire, biaobaiTalk.getInfo, "美国"),
+            (otherInfo.languageDic, otherInfo.getInfo, "USA"),
+            (homeTalk.languageDic, homeTalk.getInfo, "美国"),
+            (biaobaiTalk.languageDic, biaobaiTalk.getInfo, "美国"),
         };
         foreach (var (dire, get, country) in tables)
         {
@@ -185,7 +185,7 @@ PJPanel/bg/close : Button
     {
         Func<string>[] all =
         {
-            langChange.text1, langChange.text2, langChange.GetEachTipsText, langChange.PJToGetCoins,
+            langChange.GetPassLastLevelText, langChange.GetUnlockInAdvanceText, langChange.GetEachTipsText, langChange.PJToGetCoins,
             langChange.GetFreeGoldPJText, langChange.GetstoreDetil1, langChange.GetstoreDetil_curLevel, langChange.GetstoreDetil2,
         };
         string[] en =
