@@ -53,7 +53,7 @@ public class GameManager : MonoBehaviour {
         {
             return;
         }
-        if (!IsConentNet()&&NoNetPanelOBJ==null)
+        if (!IsConnectNet()&&NoNetPanelOBJ==null)
         {
             NoNetPanelOBJ = PanelManager.GetInstance().LoadOther("Prefabs/public/NoNetPanel",GameObject.Find("Canvas_ui/Root").transform);
         }
@@ -62,16 +62,16 @@ public class GameManager : MonoBehaviour {
     /// Does nothing while a message box is still open, so a second message is dropped rather than
     /// queued.
     /// </summary>
-    public void showMessage(string tatil, string message)
+    public void showMessage(string titleText, string message)
     {
         if (messageShowObj==null)
         {
             messageShowObj = PanelManager.GetInstance().LoadOther("Prefabs/public/messageBox", GameObject.Find("Canvas_ui/Root").transform);
-            messageShowObj.GetComponent<messageShow>().showMessage(tatil,message);
+            messageShowObj.GetComponent<messageShow>().showMessage(titleText,message);
         }
     }
 
-    private bool IsConentNet()
+    private bool IsConnectNet()
     {
         if (Application.internetReachability == NetworkReachability.NotReachable)
         {

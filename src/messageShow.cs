@@ -15,9 +15,9 @@ public class messageShow : MonoBehaviour
         EventInterface.AddOnEvent(closeObj, gameObject, "Click", "onClick");
     }
 
-    public void showMessage(string tatil, string info)
+    public void showMessage(string titleText, string info)
     {
-        title.text = tatil;
+        title.text = titleText;
         message.text = info;
     }
 
