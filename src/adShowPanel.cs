@@ -38,8 +38,8 @@ public class adShowPanel : MonoBehaviour {
     public Text pjText;
     //是否是广告3，以便显示时间
     private bool timeOver3 = false;
-    //是否是点击按钮2
-    private bool btn2Click = false;
+    //是否是点击下载按钮
+    private bool downloadClick = false;
 
     // Use this for initialization
     void Start () {
@@ -199,7 +199,7 @@ public class adShowPanel : MonoBehaviour {
             if (lookVedio.GetComponent<Button>().interactable){
                 ShowRewardedAd();
             }
-            btn2Click = false;
+            downloadClick = false;
         }
         else if (target == lookVedioByDownload)
         {
@@ -207,7 +207,7 @@ public class adShowPanel : MonoBehaviour {
             {
                 ShowRewardedAd();
             }
-            btn2Click = true;
+            downloadClick = true;
             if (getDownlodTime() == "0")
             {
                 setDownlodTime();
@@ -255,7 +255,7 @@ public class adShowPanel : MonoBehaviour {
         {
             case ShowResult.Finished:
                 //在希望玩家完成的时候添加你完成的方法
-                if (btn2Click){
+                if (downloadClick){
                     addGoldByLook(4);
                 }else{
                     addGoldByLook(2);
